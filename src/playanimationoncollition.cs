@@ -7,6 +7,7 @@ public class PlayAnimationOnCollition : MonoBehaviour
     public GameObject ObjectOfAnimator;
     private Animator anim;
     private AudioSource ExplosionSource;
+    public int points = 100;
 
     // Use this for initialization
     void Start()
@@ -34,6 +35,7 @@ public class PlayAnimationOnCollition : MonoBehaviour
             //play animation at cube transform
             Instantiate(anim, Box.transform);
             ExplosionSource.Play();
+            ScoreCounter.scoreValue += points;
             Debug.Log("Exploded");
         }
     }
