@@ -25,7 +25,7 @@ public class CountdownTimer : MonoBehaviour
         {
             timeLeft = 0;
         }
-        timer.text = "" + (int)System.Math.Ceiling(timeLeft);
+        timer.text = "" + (int)timeLeft;
     }
 
     public static void TimerRestart()
