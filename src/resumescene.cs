@@ -30,6 +30,7 @@ public class ResumeScene : MonoBehaviour {
     {
         SceneManager.UnloadSceneAsync("Menu");
         CountdownTimer.timerPaused = false;
+        ChangeScenewithAdditive.paused = false;
         Continuebutton.gameObject.SetActive(false);
     }
 }
