@@ -214,9 +214,7 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        float current;
-
-        public float value { get => current; set => current = Math.Clamp(value, 0, 1); }
+        public float value;
     }
 }
 
