@@ -26,6 +26,13 @@ public class RewardedVideoAdmob : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        RewardBasedVideoAd.Instance.OnAdClosed -= HandleRewardBasedVideoClosed;
+    }
+
     private void Update()
     {
         if (adSeen)

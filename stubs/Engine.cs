@@ -223,6 +223,7 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode { Single, Additive }
 
     // No scene files here: the host registers a builder under each scene's name, and a load runs it.
+    // The objects that a load or an unload drops get OnDestroy on their scripts.
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
@@ -270,6 +271,7 @@ namespace UnityEngine.SceneManagement
             List<GameObject> dropped = objects.FindAll(which);
             objects.RemoveAll(which);
             dropped.ForEach(o => o.sceneName = null);
+            dropped.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList().ForEach(s => s.Call("OnDestroy"));
         }
     }
 }

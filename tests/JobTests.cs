@@ -93,6 +93,12 @@ public class JobTests : IDisposable
         Get<RewardedVideoAdmob>("RewardedVideo").HandleRewardBasedVideoFailedToLoad(null, new AdFailedToLoadEventArgs());
         Assert.False(CountdownTimer.timerPaused);
         Assert.Contains("Rewarded video loaded for ad unit", log.ToString());
+
+        // A reloaded level leaves no handlers of the old one behind.
+        Load("Level1");
+        log.GetStringBuilder().Clear();
+        Click("RewardedVideo", "UserOptToWatchAd");
+        Assert.Single(Regex.Matches(log.ToString(), "Rewarded Video Closed"));
     }
 
     [Fact]
