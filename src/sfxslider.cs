@@ -22,8 +22,13 @@ public class SFXSlider : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        BombSound.volume = MenuSFXSlider.value;
-        ExplosionSound.volume = MenuSFXSlider.value;
+        BombSound = SFXmanager.BombShoot;
+        ExplosionSound = SFXmanager.Explosionsound;
+        if (BombSound != null && ExplosionSound != null)
+        {
+            BombSound.volume = MenuSFXSlider.value;
+            ExplosionSound.volume = MenuSFXSlider.value;
+        }
 
         PlayerPrefs.SetFloat("SFXvol", MenuSFXSlider.value);
 

@@ -305,6 +305,21 @@ public class JobTests : IDisposable
         Assert.Equal((0.8f, 0.8f), (SFXmanager.BombShoot.volume, SFXmanager.Explosionsound.volume));
         Load("Level1");
         Assert.Equal(0.8f, Get<AudioSource>("Explosionsound").volume);
+
+        // A slider that starts before its scene's manager.
+        SFXmanager.BombShoot = SFXmanager.Explosionsound = null;
+        SceneManager.Register("SliderFirst", () =>
+        {
+            var slider = new GameObject("SFXslider") { tag = "SFXslider" };
+            slider.AddComponent<Slider>();
+            slider.AddComponent<SFXSlider>();
+            var manager = new GameObject("SFXmanager");
+            manager.AddComponent<SFXmanager>().sounds = new[] { manager.AddComponent<AudioSource>(), manager.AddComponent<AudioSource>(), manager.AddComponent<AudioSource>() };
+        });
+        Load("SliderFirst");
+        Get<Slider>("SFXslider").value = 0.6f;
+        Run(0.02f);
+        Assert.Equal((0.6f, 0.6f), (PlayerPrefs.GetFloat("SFXvol"), SFXmanager.BombShoot.volume));
     }
 
     [Fact]
