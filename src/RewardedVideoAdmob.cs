@@ -44,10 +44,8 @@ public class RewardedVideoAdmob : MonoBehaviour
 
     private void RequestRewardBasedVideo()
     {
-        string adUnitId = AdUnitID;
-
         AdRequest request = new AdRequest.Builder().Build();
-        rewardBasedVideo.LoadAd(request, adUnitId);
+        rewardBasedVideo.LoadAd(request, AdUnitID);
 
     }
 
